@@ -1,0 +1,5 @@
+using System.Windows;
+
+namespace QUARILIX.Desktop;
+
+public partial class App : Application { }
