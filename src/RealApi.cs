@@ -14,7 +14,7 @@ public sealed class QuarilixDesktopApi
     /// Timeout and BaseAddress are also set on an injected client, and HttpClient throws if they
     /// change after its first request.
     /// </summary>
-    public QuarilixDesktopApi(HttpClient? http=null){_http=http??new();_http.Timeout=TimeSpan.FromSeconds(18);_http.BaseAddress=new Uri("https://api.messaging.example");}
+    public QuarilixDesktopApi(HttpClient? http=null){_http=http??new();_http.Timeout=TimeSpan.FromSeconds(18);_http.BaseAddress=new Uri(Environment.GetEnvironmentVariable("QUARILIX_API_URL")??"https://api.messaging.example");}
     public void SetToken(string? token){_token=token;_http.DefaultRequestHeaders.Authorization=string.IsNullOrWhiteSpace(token)?null:new AuthenticationHeaderValue("Bearer",token);}
     /// <summary>
     /// A failing status throws before the body is read, and the token is stored only after a
